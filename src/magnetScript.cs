@@ -57,7 +57,7 @@ public class magnetScript : MonoBehaviour {
 	counter=10;	
 	colored=false;
 	thisSR.color=one;
-	pS.UniversalSpeed = 1.0f;
+	pS.magnetized = false;
 	gameObject.SetActive(false);
 	Invoke("activateIt",1.15f);
 	}

@@ -230,6 +230,7 @@ Invoke("poolItem",1.0f);
 		if(pS.gravityInfluence<4){poolResources.energyRelease();}
 		if(itemIndex==1||itemIndex==6||itemIndex==10||itemIndex==15){poolResources.itemRelease(true);}
 		if(itemIndex==0){poolResources.itemRelease(false);}
+		if(itemIndex==5){conjureAsteroid();}
 
 		Invoke("poolItem",1.0f);
 		itemIndex++;
@@ -514,7 +515,7 @@ Invoke("poolItem",1.0f);
 				case "ACHIEV":
 					playThis(pTouch);
 					putTheX(hit.collider.gameObject);
-					GooglePlayGames.PlayGamesPlatform.Instance.ShowLeaderboardUI("YOUR_LEADERBOARD_ID");
+					GooglePlayGames.PlayGamesPlatform.Instance.ShowAchievementsUI();
 					
 					
 				break;	
@@ -522,7 +523,7 @@ Invoke("poolItem",1.0f);
 				case "LEADER":
 					playThis(pTouch);
 					putTheX(hit.collider.gameObject);
-					GooglePlayGames.PlayGamesPlatform.Instance.ShowAchievementsUI();
+					GooglePlayGames.PlayGamesPlatform.Instance.ShowLeaderboardUI("YOUR_LEADERBOARD_ID");
 				break;	
 								
 				case "MUSIC":
