@@ -204,13 +204,14 @@ namespace UnityEngine
 		static void Triggers()
 		{
 			List<Collider2D> colliders = ActiveObjects.SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
+			List<Vector2> at = colliders.Select(c => (Vector2)c.transform.position).ToList();
 			var now = new HashSet<(Collider2D, Collider2D)>();
 			var enter = new List<(Collider2D, Collider2D)>();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
 				{
 					Collider2D a = colliders[i], b = colliders[j];
-					if (a.gameObject == b.gameObject || !a.Overlaps(b)) continue;
+					if (!a.Overlaps(at[i], b, at[j]) || a.gameObject == b.gameObject) continue;
 					var pair = a.id < b.id ? (a, b) : (b, a);
 					now.Add(pair);
 					if (!touching.Contains(pair)) enter.Add(pair);

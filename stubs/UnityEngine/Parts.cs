@@ -147,14 +147,13 @@ namespace UnityEngine
 
 		internal virtual float radius2 { get { return 0f; } }
 
-		internal bool Contains(Vector2 p) { return Gap(p, Vector2.zero) <= radius2; }
+		internal bool Contains(Vector2 p) { return Gap(transform.position, p, Vector2.zero) <= radius2; }
 
-		internal bool Overlaps(Collider2D o) { return Gap(o.transform.position, o.half) <= radius2 + o.radius2; }
+		internal bool Overlaps(Vector2 at, Collider2D o, Vector2 otherAt) { return Gap(at, otherAt, o.half) <= radius2 + o.radius2; }
 
 		/// <summary>Distance from this collider's box (a point for a circle) to another box.</summary>
-		float Gap(Vector2 centre, Vector2 otherHalf)
+		float Gap(Vector2 c, Vector2 centre, Vector2 otherHalf)
 		{
-			Vector2 c = transform.position;
 			float dx = Math.Max(0f, Math.Abs(centre.x - c.x) - half.x - otherHalf.x);
 			float dy = Math.Max(0f, Math.Abs(centre.y - c.y) - half.y - otherHalf.y);
 			return (float)Math.Sqrt(dx * dx + dy * dy);
