@@ -269,7 +269,7 @@ namespace UnityEngine
 					if (f.IsInitOnly) continue;
 					object v = f.GetValue(from);
 					if (v != null && map.TryGetValue(v, out object mapped)) v = mapped;
-					else if (v is IDictionary || v is IList && !(v is Array)) v = Activator.CreateInstance(v.GetType(), v);
+					else if (v is Dictionary<string, object> values) v = new Dictionary<string, object>(values);
 					f.SetValue(to, v);
 				}
 		}
