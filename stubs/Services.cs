@@ -30,6 +30,15 @@ namespace Soomla.Store
 		public static event Action<PurchasableVirtualItem, string> OnItemPurchased;
 
 		internal static void ItemPurchased(PurchasableVirtualItem item) { OnItemPurchased?.Invoke(item, ""); }
+
+		/// <summary>A new scene starts the services afresh.</summary>
+		internal static void Reset()
+		{
+			OnItemPurchased = null;
+			SoomlaStore.assets = null;
+			StoreInventory.paysNext = false;
+			UnityEngine.Advertisements.Advertisement.Reset();
+		}
 	}
 
 	public static class SoomlaStore
@@ -41,7 +50,7 @@ namespace Soomla.Store
 
 	public static class StoreInventory
 	{
-		static bool paysNext;
+		internal static bool paysNext;
 
 		/// <summary>For a test only: the next purchase is paid.</summary>
 		public static void PayNextPurchaseForTest() { paysNext = true; }
@@ -88,6 +97,12 @@ namespace UnityEngine.Advertisements
 		}
 
 		public static bool isReady() { return initialized; }
+
+		internal static void Reset()
+		{
+			initialized = false;
+			next = ShowResult.Skipped;
+		}
 
 		/// <summary>For a test only: the next ad is watched to the end.</summary>
 		public static void FinishNextAdForTest() { next = ShowResult.Finished; }

@@ -52,6 +52,7 @@ namespace UnityEngine
 			time = fixedTime = 0;
 			quitCalled = false;
 			Application.targetFrameRate = 0;
+			Soomla.Store.StoreEvents.Reset();
 		}
 
 		/// <summary>Keeps the object and its children out of the scene, as a template for Instantiate.</summary>
