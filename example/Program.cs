@@ -16,7 +16,8 @@ public static class Program
 	public static void Main()
 	{
 		Scene.Build();
-		Engine.Step();
+		// The title's first half second, as on a device, before any command is read.
+		Engine.Run(0.5f);
 		string line;
 		while (!Engine.quitCalled && (line = Console.ReadLine()) != null)
 		{

@@ -28,11 +28,11 @@ public abstract class Game : IDisposable
 		File.Delete(prefs);
 	}
 
-	/// <summary>Builds the scene and runs its first frame, as the start does.</summary>
+	/// <summary>Builds the scene and runs the title's first half second, as the start does.</summary>
 	protected static void Launch()
 	{
 		Scene.Build();
-		Engine.Step();
+		Engine.Run(0.5f);
 	}
 
 	protected static void Tap(float x, float y)

@@ -225,6 +225,12 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Colliders of objects switched off stop touching, so switched on again they enter anew.</summary>
+		internal static void Untouch()
+		{
+			touching.RemoveWhere(p => !p.Item1.gameObject.activeInHierarchy || !p.Item2.gameObject.activeInHierarchy);
+		}
+
 		static void SendTrigger(Collider2D self, Collider2D other)
 		{
 			if (!self.enabled || !other.enabled || !self.gameObject.activeInHierarchy || !other.gameObject.activeInHierarchy) return;

@@ -114,6 +114,7 @@ namespace UnityEngine
 			bool was = activeInHierarchy;
 			active = value;
 			if (!was && activeInHierarchy && Engine.running) Engine.Activate(this);
+			if (was && !activeInHierarchy) Engine.Untouch();
 		}
 
 		public bool CompareTag(string t) { return tag == t; }
