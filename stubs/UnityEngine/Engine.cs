@@ -167,7 +167,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Calls the named method, private or public, if the component's class has one.</summary>
-		internal static bool Send(Component target, string message, params object[] args)
+		internal static void Send(Component target, string message, params object[] args)
 		{
 			Type type = target.GetType();
 			var key = (type, message, args.Length);
@@ -178,7 +178,7 @@ namespace UnityEngine
 						.FirstOrDefault(x => x.Name == message && x.GetParameters().Length == args.Length);
 				methods[key] = m;
 			}
-			if (m == null) return false;
+			if (m == null) return;
 			try
 			{
 				m.Invoke(target, args);
@@ -187,7 +187,6 @@ namespace UnityEngine
 			{
 				ExceptionDispatchInfo.Capture(e.InnerException).Throw();
 			}
-			return true;
 		}
 
 		internal static void Schedule(MonoBehaviour owner, Action action, float delay)
