@@ -207,6 +207,7 @@ public static class Scene
 		go.scoreRecent = text("scoreRecent", -0.8f, 1.8f, gameOverScreen);
 		go.scoreBest = text("scoreBest", 0.8f, 1.8f, gameOverScreen);
 		bg.gameOverObject = gameOverScreen;
+		st.gameStage = bg;
 
 		// The pool.
 		pool = make("pool", 0f, 0f, null, "pool");

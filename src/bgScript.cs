@@ -150,6 +150,8 @@ public class bgScript : MonoBehaviour
   
         if (pS.levelIs() == 1)
         {
+            callTheBoss = false;
+
             mainColorComponent.backgroundColor = c1;
             backbackSR.color = c2;
             back1SR.color = c2;

@@ -52,6 +52,13 @@ public class playerScript : MonoBehaviour {
 		newRun();
 	}
 
+	/// <summary>
+	/// A start stage chosen in the shop counts at once, also for a retry.
+	/// </summary>
+	public void levelFromStage(){
+		level = startStage();
+	}
+
 	public int levelIs(){
 		return level;
 	}

@@ -9,6 +9,7 @@ public class storeScript : MonoBehaviour {
 	public Text stars;
 	public Text ship;
 	public Text stage;
+	public bgScript gameStage;
 
 	private int[] ships = {1,2,3,4,11,12,13,14,99};
 	private int[] stages = {1,3,6,9};
@@ -63,6 +64,8 @@ public class storeScript : MonoBehaviour {
 	public void selectStage(){
 		if(open(stageIndex)){
 			PlayerPrefs.SetInt("stage",stages[stageIndex]);
+			pS.levelFromStage();
+			gameStage.buyStage();
 		}
 		callStore();
 	}

@@ -129,10 +129,17 @@ public class MenuTests : Game
 	}
 
 	[Fact]
-	public void StageSelectTakesAnOpenStageNotAClosedOneAndTheNextGameStartsThere()
+	public void StageSelectTakesAnOpenStageNotAClosedOneAndCountsAtOnceForAStartOrARetry()
 	{
 		foreach (string k in new[] { "model", "um", "tres" }) PlayerPrefs.SetInt(k, 1);
+		PlayerPrefs.SetInt("stage", 3);
 		Options();
+		bgScript bg = Of<bgScript>(Scene.stage);
+		SpriteRenderer sign = Listener.GetComponentInChildren<warningScript>().GetComponent<SpriteRenderer>();
+		Tap(1.5f, 0f);
+		Assert.Equal("stage 1 selected", Shop.stage.text);
+		Assert.Equal(bg.c1, Camera.main.backgroundColor);
+		Assert.False(bg.callTheBoss);
 		Tap(-1.5f, 0f);
 		Tap(1.5f, 0f);
 		Assert.Equal("stage 3 selected", Shop.stage.text);
@@ -142,7 +149,22 @@ public class MenuTests : Game
 		Assert.Equal(3, PlayerPrefs.GetInt("stage"));
 		Tap(2f, 3f);
 		Tap(2f, 3f);
+		Wait(1.3f);
 		Assert.Equal(3, Player.levelIs());
+		Assert.Equal(bg.c3, Camera.main.backgroundColor);
+		Assert.True(sign.enabled);
+		Wait(4f);
+		Player.life = 0; // in place of the last shell breaking
+		Wait(1.5f);
+		Tap(-1.5f, 0f);
+		Tap(-1.5f, 0f);
+		Tap(1.5f, 0f);
+		Assert.Equal("stage 1 selected", Shop.stage.text);
+		Tap(0f, -1f);
+		Wait(2f);
+		Assert.Equal(1, Player.levelIs());
+		Assert.Equal(bg.c1, Camera.main.backgroundColor);
+		Assert.False(sign.enabled);
 	}
 
 	[Fact]
