@@ -8,7 +8,7 @@ using Soomla.Store.Example;
 /// </summary>
 public static class Scene
 {
-	public static GameObject listener, player, stage, pool, dj, store, filler, pad, gameOverScreen, tutorial, login;
+	public static GameObject listener, player, stage, pool, dj, store, filler, pad, gameOverScreen, tutorial, login, burst, center;
 
 	static GameObject make(string name, float x, float y, GameObject parent = null, string tag = "Untagged", bool active = true)
 	{
@@ -107,7 +107,6 @@ public static class Scene
 		d.boss = source(make("boss", 0f, 0f, dj), "boss", 120f);
 		store = make("store", 0f, 2.8f, listener);
 		storeScript st = store.AddComponent<storeScript>();
-		st.stars = text("shopStars", -1.5f, 2.8f, store);
 		st.ship = text("shopShip", 0f, 2.8f, store);
 		st.stage = text("shopStage", 1.5f, 2.8f, store);
 		GameObject warning = make("warning", 0f, 3.5f, listener);
@@ -152,7 +151,7 @@ public static class Scene
 		sprite(magnet, 13);
 		ps.magnet.one = hue(1f, 0.4f, 0.4f);
 		ps.magnet.two = hue(1f, 1f, 1f);
-		ps.starText = make("starCount", -2f, 4.5f).AddComponent<Text>();
+		ps.starText = st.stars = make("starCount", -2f, 4.5f).AddComponent<Text>();
 
 		pad = make("pad", 0f, -4.6f);
 		padScript pd = pad.AddComponent<padScript>();
@@ -209,6 +208,13 @@ public static class Scene
 		bg.gameOverObject = gameOverScreen;
 		st.gameStage = bg;
 
+		// A reusable effect, shown by activating it, and a hub that turns to an angle.
+		burst = make("burst", 0f, 0f, active: false);
+		effect(burst, false);
+		burst.AddComponent<burstScript>();
+		center = make("center", 0f, 0f);
+		center.AddComponent<centerScript>();
+
 		// The pool.
 		pool = make("pool", 0f, 0f, null, "pool");
 		poolScript pl = pool.AddComponent<poolScript>();
@@ -223,6 +229,7 @@ public static class Scene
 			es.shotOne = sound("shotOne");
 			es.shotTwo = sound("shotTwo");
 			es.death = death;
+			e.AddComponent<bEnemyScript>();
 		}
 		pl.shotsOne = shots(pl, 30, 16, boom);
 		pl.shotsTwo = shots(pl, 12, 15, boom);

@@ -88,6 +88,7 @@ public class clockScript : MonoBehaviour
             counter = 0;
             player.color = three;
             pS.UniversalSpeed = 1f;
+            this.gameObject.SetActive(false);
             activateIt();
         }
     }

@@ -100,6 +100,7 @@ public class djScript : MonoBehaviour
         {
             stageA.volume = 0f;
         }
+        stageB.volume = stageA.volume;
         stageA.Play();
     }
 

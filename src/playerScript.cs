@@ -135,8 +135,9 @@ public class playerScript : MonoBehaviour {
 	}
 
 	void OnTriggerEnter2D(Collider2D col){
+		if(life==0){return;}
 		if(col.CompareTag("bullet")){
-			if(shielded || life==0){return;}
+			if(shielded){return;}
 			col.GetComponent<bulletsAndRayScript>().explodeItself();
 			shakeScreen = true;
 			shellScript.health--;
@@ -172,15 +173,15 @@ public class playerScript : MonoBehaviour {
 		if(itemName=="bubble" && !shielded){
 			shielded = true;
 			bubble.gameObject.SetActive(true);
-			bubble.clockToDown();
+			bubble.Invoke("clockToDown",1f);
 		}else if(itemName=="clock" && UniversalSpeed>=1){
 			UniversalSpeed = 0.5f;
 			clock.gameObject.SetActive(true);
-			clock.clockToDown();
+			clock.Invoke("clockToDown",1f);
 		}else if(itemName=="magnet" && !magnetized){
 			magnetized = true;
 			magnet.gameObject.SetActive(true);
-			magnet.clockToDown();
+			magnet.Invoke("clockToDown",1f);
 		}else if(itemName=="life"){
 			life++;
 		}

@@ -177,7 +177,7 @@ public class MenuTests : Game
 		Advertisement.FinishNextAdForTest(); // in place of a viewer watching to the end
 		Tap(-1.5f, -2f);
 		Assert.Equal(5, Stars);
-		Assert.Equal("5", Player.starText.text);
+		Assert.Equal("5", Shop.stars.text);
 		Assert.Contains("ReportProgress YOUR_VIDEO_ACHIEVEMENT_ID", printed.ToString());
 	}
 
@@ -271,15 +271,14 @@ public class MenuTests : Game
 	public void CenterTurnsToTheAngleAndBEnemyRecordsItsRotations()
 	{
 		Launch();
-		GameObject hub = new GameObject("hub"), part = new GameObject("part");
-		part.transform.parent = hub.transform;
-		part.transform.eulerAngles = new Vector3(0f, 0f, 90f);
-		hub.AddComponent<centerScript>().angleIt(90f);
-		bEnemyScript b = part.AddComponent<bEnemyScript>();
-		Engine.Step();
-		Assert.Equal(90f, hub.transform.eulerAngles.z);
-		Assert.Equal(1.0, b.cRot, 3);
-		Assert.Equal(Math.Sqrt(0.5), b.lRot, 3);
+		Of<centerScript>(Scene.center).angleIt(90f);
+		Assert.Equal(90f, Scene.center.transform.eulerAngles.z);
+		Scene.pool.transform.eulerAngles = new Vector3(0f, 0f, 90f);
+		Tap(2f, 3f);
+		Wait(2.3f);
+		bEnemyScript b = Of<bEnemyScript>(Of<poolScript>(Scene.pool).enemies[0]);
+		Assert.Equal(Math.Sqrt(0.5), b.cRot, 3);
+		Assert.Equal(0.0, b.lRot, 3);
 	}
 
 	[Fact]

@@ -266,6 +266,7 @@ public class PlayTests : Game
 		Wait(1f);
 		Assert.False(Dj.boss.isPlaying);
 		Assert.True(Dj.stageA.isPlaying);
+		Assert.Equal(1f, Dj.stageB.volume);
 	}
 
 	[Fact]
@@ -366,18 +367,22 @@ public class PlayTests : Game
 		Tap(2.3f, 4.5f);
 		Wait(5f);
 		Tap(2f, 3f);
-		Wait((float)(caught + 13.5 - Engine.time));
+		SpriteRenderer bubble = Player.bubble.GetComponent<SpriteRenderer>();
+		Wait((float)(caught + 12.5 - Engine.time));
+		Color now = bubble.color;
+		Wait(0.2f);
+		Assert.Equal(now, bubble.color);
+		Wait((float)(caught + 14.5 - Engine.time));
 		Assert.True(Player.shielded && Player.magnetized);
 		Assert.Equal(0.5f, Player.UniversalSpeed);
-		SpriteRenderer bubble = Player.bubble.GetComponent<SpriteRenderer>();
-		Color now = bubble.color;
+		now = bubble.color;
 		Wait(0.1f);
 		Assert.NotEqual(now, bubble.color);
 		Assert.True(Until(() => !Player.shielded, 1f));
 		Assert.True(Shows("boom"));
 		Assert.False(Player.bubble.gameObject.activeSelf);
 		Wait(0.1f);
-		Assert.False(Player.magnetized);
+		Assert.False(Player.magnetized || Player.clock.gameObject.activeSelf);
 		Assert.Equal(1f, Player.UniversalSpeed);
 	}
 
@@ -419,6 +424,9 @@ public class PlayTests : Game
 		Assert.Equal(1, PlayerPrefs.GetInt("score"));
 		Assert.Contains("ReportScore 1", printed.ToString());
 		Assert.Equal("ship 1 selected", Of<storeScript>(Scene.store).ship.text);
+		int stars = PlayerPrefs.GetInt("star");
+		Catch(Pool.stars.First(g => !g.activeSelf));
+		Assert.Equal(stars, PlayerPrefs.GetInt("star"));
 	}
 
 	[Fact]
@@ -545,9 +553,10 @@ public class PlayTests : Game
 		Launch();
 		GameObject death = GameObject.Instantiate(Of<enemyScript>(Pool.enemies[0]).death, Vector3.zero, Quaternion.identity);
 		GameObject boom = GameObject.Instantiate(Of<bulletsAndRayScript>(Pool.shotsOne[0]).myBoom, Vector3.zero, Quaternion.identity);
-		GameObject burst = new GameObject("burst");
-		ParticleSystem sparks = burst.AddComponent<ParticleSystem>();
-		burst.AddComponent<burstScript>();
+		GameObject burst = Scene.burst;
+		ParticleSystem sparks = Of<ParticleSystem>(burst);
+		Assert.False(burst.activeSelf);
+		burst.SetActive(true);
 		Wait(0.4f);
 		Assert.True(death && boom && burst.activeSelf);
 		Wait(0.2f);
