@@ -99,6 +99,7 @@ public class bubbleScript : MonoBehaviour
 
     public void forcedStop()
     {
+        CancelInvoke("clockToDown");
         counter = 10;
         colored = false;
         thisSR.color = one;

@@ -180,6 +180,7 @@ public class enemyScript : MonoBehaviour {
 
 	void resetMe()
 	{
+		CancelInvoke();
 		started = false;
 		transform.position = new Vector3(0f,-8f,0f);
 		gameObject.SetActive(false);
@@ -398,7 +399,7 @@ public class enemyScript : MonoBehaviour {
 
 	void natureShoot()
 	{
-		// This guard ends the self-rescheduling chain once resetMe clears started.
+		// resetMe cancels this self-rescheduling chain and clears started.
 		if(!started) return;
 		if(pS.life<=0) return;
 

@@ -122,9 +122,12 @@ public class fillerScript : MonoBehaviour {
 	}
 
 	public void emptyItWith(){ //empty 0
+		CancelInvoke("fillFill");
+		CancelInvoke("fillerEmpty");
 		fillBar.transform.localScale = new Vector3(0f, fillBar.transform.localScale.y, fillBar.transform.localScale.z);
 		colorIndex=0;
 		floatIndex=0;
+		floatIndexInverse=0;
 		touchScream.color = cZ;
 		FULL=false;
 

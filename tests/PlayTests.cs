@@ -221,6 +221,15 @@ public class PlayTests : Game
 		Assert.True(Shows("death"));
 		Assert.Equal(1, Dropped());
 		Assert.Equal(1, Player.scoreIS());
+		PlayAt(9);
+		Arrive();
+		GameObject boss = Out(Pool.enemies).Single();
+		Player.life = 99;
+		// The ship lands just after the boss's fan volley, before its second fan is due.
+		Wait(4.82f);
+		Tap(2f, 3f);
+		Assert.True(Until(() => !boss.activeSelf, 1.5f));
+		Assert.False(Until(() => Out(Pool.shotsOne).Any(s => s.transform.position.y < -5.5f), 0.2f));
 	}
 
 	[Fact]

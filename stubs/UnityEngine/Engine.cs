@@ -15,6 +15,7 @@ namespace UnityEngine
 		{
 			public MonoBehaviour owner;
 			public Action action;
+			public string name;
 			public double due;
 			public long seq;
 		}
@@ -117,8 +118,7 @@ namespace UnityEngine
 			long made = timerSeq;
 			foreach (Timer t in timers.Where(t => t.seq < made && t.due <= time + 1e-6).OrderBy(t => t.due).ThenBy(t => t.seq).ToList())
 			{
-				timers.Remove(t);
-				if (t.owner) t.action();
+				if (timers.Remove(t) && t.owner) t.action();
 			}
 			foreach (GameObject go in ActiveObjects)
 				foreach (AudioSource a in go.components.OfType<AudioSource>()) a.Advance(deltaTime);
@@ -189,9 +189,15 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void Schedule(MonoBehaviour owner, Action action, float delay)
+		internal static void Schedule(MonoBehaviour owner, Action action, float delay, string name = null)
 		{
-			timers.Add(new Timer { owner = owner, action = action, due = time + Math.Max(delay, 1e-4f), seq = timerSeq++ });
+			timers.Add(new Timer { owner = owner, action = action, name = name, due = time + Math.Max(delay, 1e-4f), seq = timerSeq++ });
+		}
+
+		/// <summary>Drops the owner's pending invokes, of one method or, given none, all.</summary>
+		internal static void Cancel(MonoBehaviour owner, string name)
+		{
+			timers.RemoveAll(t => t.owner == owner && t.name != null && (name == null || t.name == name));
 		}
 
 		internal static void Resume(MonoBehaviour owner, IEnumerator routine)

@@ -162,8 +162,12 @@ namespace UnityEngine
 		/// <summary>Runs the method after the delay in game time, also while the object is inactive.</summary>
 		public void Invoke(string methodName, float time)
 		{
-			Engine.Schedule(this, () => Engine.Send(this, methodName), time);
+			Engine.Schedule(this, () => Engine.Send(this, methodName), time, methodName);
 		}
+
+		public void CancelInvoke() { Engine.Cancel(this, null); }
+
+		public void CancelInvoke(string methodName) { Engine.Cancel(this, methodName); }
 
 		public void StartCoroutine(IEnumerator routine) { Engine.Resume(this, routine); }
 
