@@ -24,7 +24,7 @@ public class enemyScript : MonoBehaviour {
 	private bool imBoss;
 	public bool setToDeath;
 
-	private int shotDeciision;
+	private int shotDecision;
 
 	public Animator monsterAnimator;
 
@@ -81,24 +81,24 @@ public class enemyScript : MonoBehaviour {
 	/// Target lane: x is -1.6, 0 or 1.6 by zone side, and y is 0 for mid enemies or -4 otherwise.
 	/// </summary>
 	Vector3 postSector(){
-		Vector3 getout;
-		float zonea=-4f;
+		Vector3 lane;
+		float laneY=-4f;
 		if(midSet)
 		{
-			zonea = 0f;
+			laneY = 0f;
 		}
 		
 		if(zoned){
 			if(zoneRight){
-				getout = new Vector3(1.6f,zonea,0f);
+				lane = new Vector3(1.6f,laneY,0f);
 			} else {
-				getout = new Vector3(-1.6f,zonea,0f);
+				lane = new Vector3(-1.6f,laneY,0f);
 			}
 		} else {
-			getout = new Vector3(0f,zonea,0f);
+			lane = new Vector3(0f,laneY,0f);
 		}
 
-		return getout;
+		return lane;
 	}
 
 	void setZonePos()
@@ -114,14 +114,14 @@ public class enemyScript : MonoBehaviour {
 			}
 		} else {
 
-			float xneo = 0f;
+			float x = 0f;
 			if(zoned){
 				if(transform.position.x>postSector().x)
 				{
-					xneo = -0.02f;
+					x = -0.02f;
 				} else if(transform.position.x<postSector().x) 
 				{
-					xneo = 0.02f;
+					x = 0.02f;
 				}
 			}
 
@@ -146,21 +146,21 @@ public class enemyScript : MonoBehaviour {
 					// is above the target by up to 0.1.
 					if((postSector().x-transform.position.x)<=0.1f){
 						if(((postSector().x-transform.position.x) )>0f){
-							xneo=0f;
+							x=0f;
 							transform.position = new Vector3(postSector().x,transform.position.y,transform.position.z);
 						}
 					}
 				} else {
 					if(((transform.position.x-postSector().x)<=0.1f)){
 						if(((transform.position.x-postSector().x) )>0f){
-							xneo=0f;
+							x=0f;
 							transform.position = new Vector3(postSector().x,transform.position.y,transform.position.z);
 						}
 					}
 				}
 			}
 
-			transform.position = new Vector3(transform.position.x+xneo,transform.position.y+y,transform.position.z);
+			transform.position = new Vector3(transform.position.x+x,transform.position.y+y,transform.position.z);
 			// Tiny delay so the next step runs on the next frame; each step moves by a fixed 0.02
 			// regardless of frame time.
 			Invoke("setZonePos",0.00025f);
@@ -239,7 +239,7 @@ public class enemyScript : MonoBehaviour {
 			// stop at 0.5 from centre so they stay on their own side.
 			if(model == 0 || model == 6 || model == 4 || model == 7){
 
-				bool neon = false;
+				bool movedLeft = false;
 				
 				if((transform.position.x>trackPlayer.transform.position.x)){
 					if((transform.position.x-trackPlayer.transform.position.x)>0.1f){
@@ -252,12 +252,12 @@ public class enemyScript : MonoBehaviour {
 						} else {
 							transform.position = new Vector3(transform.position.x-mixedFeelings()*UniversalSpeed(),transform.position.y,transform.position.z);
 						}
-						neon=true;
+						movedLeft=true;
 					}
 				} 
-				// neon stops the right-side check from running after a move to the left in the
+				// movedLeft stops the right-side check from running after a move to the left in the
 				// same tick.
-				if(!neon && transform.position.x<trackPlayer.transform.position.x){
+				if(!movedLeft && transform.position.x<trackPlayer.transform.position.x){
 					if((trackPlayer.transform.position.x-transform.position.x)>0.1f){
 
 						if(zoned && !zoneRight){
@@ -436,7 +436,7 @@ public class enemyScript : MonoBehaviour {
 				// for the next cycle.
 				if(bossIndex==5)
 				{
-					shotDeciision = 0;
+					shotDecision = 0;
 					shoot(2);
 					bossIndex=-1;
 					// pS.zone below -2 is the deeper zone, where bosses fire longer or denser
@@ -469,7 +469,7 @@ public class enemyScript : MonoBehaviour {
 				Invoke("natureShoot", timeToShoot(0.8f));
 			}
 		}else if(model==3){
-				float asd = 1.2f;
+				float nextShotTime = 1.2f;
 				if(!pS.noBullets && !pS.paused){
 					if(bossIndex==6)
 					{
@@ -482,7 +482,7 @@ public class enemyScript : MonoBehaviour {
 						{
 							Invoke("bulletShotOne", timeToShoot(0.32f));
 							Invoke("bulletShotOne", timeToShoot(0.4f));
-							asd = 1f;							
+							nextShotTime = 1f;							
 						}
 					}else {
 
@@ -490,9 +490,9 @@ public class enemyScript : MonoBehaviour {
 						// next.
 						if(bossIndex%2==0)
 						{
-							shotDeciision = 1;
+							shotDecision = 1;
 						}else{
-							shotDeciision = 2;
+							shotDecision = 2;
 						}
 						shoot(2);
 						Invoke("bulletShot", timeToShoot(0.08f));
@@ -502,7 +502,7 @@ public class enemyScript : MonoBehaviour {
 						if(pS.zone<-2) 
 						{
 							Invoke("bulletShot", timeToShoot(0.4f));
-							asd = 1f;							
+							nextShotTime = 1f;							
 						}
 					}
 					bossIndex+=1;
@@ -510,21 +510,21 @@ public class enemyScript : MonoBehaviour {
 				if(bossIndex==6){
 					Invoke("natureShoot", timeToShoot(1.75f));
 				}else {
-					Invoke("natureShoot", timeToShoot(asd));
+					Invoke("natureShoot", timeToShoot(nextShotTime));
 				}
 			}
 			else if(model == 4)
 		{
 			if(!pS.noBullets && !pS.paused){
-				shotDeciision = 0;
+				shotDecision = 0;
 				shoot(2);
 			}
 			Invoke("natureShoot", timeToShoot(natureShotTime));
 		}
 			else if(model == 5)
 			{
-				shotDeciision = 0;
-				float asd = 0.75f;
+				shotDecision = 0;
+				float nextShotTime = 0.75f;
 			if(!pS.noBullets && !pS.paused){
 				// The bossIndex 5 volley fires fans on both sides, or in the shallower zone a
 				// centre shot followed by a shot two.
@@ -537,11 +537,11 @@ public class enemyScript : MonoBehaviour {
 						shootSidesL();
 						Invoke("shootSidesR", timeToShoot(0.1f));
 						Invoke("shootSidesL", timeToShoot(0.1f));
-						asd = 1.35f;
+						nextShotTime = 1.35f;
 					} else 
 					{
 						shootSidesM();
-						Invoke("bulletShot", timeToShoot(asd*0.5f));
+						Invoke("bulletShot", timeToShoot(nextShotTime*0.5f));
 					}
 				} else{
 					if(pS.zone<-2)
@@ -575,7 +575,7 @@ public class enemyScript : MonoBehaviour {
 			{
 				Invoke("natureShoot", timeToShoot(0.95f));
 			}else{
-				Invoke("natureShoot", timeToShoot(asd));
+				Invoke("natureShoot", timeToShoot(nextShotTime));
 			}
 		}else {
 			print ("enemy model error");
@@ -616,7 +616,7 @@ public class enemyScript : MonoBehaviour {
 		} else if(type == 2){
 			myDJ.playSoundNowPanned(shotTwo, transform.position.x/lockValue());
 			shootEffect.SetTrigger("shoot");
-			poolResources.shotTwoRelease(new Vector3(transform.position.x, transform.position.y+yy, transform.position.z), shotDeciision);
+			poolResources.shotTwoRelease(new Vector3(transform.position.x, transform.position.y+yy, transform.position.z), shotDecision);
 		}
 	}
 
