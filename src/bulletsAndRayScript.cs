@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A player shot. Type 1 flies straight; type 2 weaves left and right. The type is chosen by
+/// An enemy shot. Type 1 flies straight; type 2 weaves left and right. The type is chosen by
 /// sorting order 16 at Start, then by the enable methods.
 /// </summary>
 public class bulletsAndRayScript : MonoBehaviour
@@ -14,12 +14,12 @@ public class bulletsAndRayScript : MonoBehaviour
     public Color color0;
     public Color color1;
     public Color color2;
-    private float xInfeDelay = 0.3f;
-    private float sTUpSpeed = 0.19f;
+    private float xInferenceDelay = 0.3f;
+    private float shotTwoUpSpeed = 0.19f;
     private int colorSequencer = 0;
     GameObject trackPlayer;
     playerScript pS;
-    SpriteRenderer enemySR;
+    SpriteRenderer thisSR;
     public Color color4;
     public Color color5;
     public int sideShot;
@@ -30,10 +30,10 @@ public class bulletsAndRayScript : MonoBehaviour
         trackPlayer = GameObject.FindGameObjectWithTag("Player");
         transform.parent = trackPlayer.transform.parent.transform;
         pS = trackPlayer.GetComponent<playerScript>();
-        enemySR = GetComponent<SpriteRenderer>();
+        thisSR = GetComponent<SpriteRenderer>();
 
         // The sorting order tells the two shot prefabs apart when the object is first created.
-        if (enemySR.sortingOrder == 16)
+        if (thisSR.sortingOrder == 16)
         {
             type = 1;
             yInference = 0.18f;
@@ -41,7 +41,7 @@ public class bulletsAndRayScript : MonoBehaviour
         else
         {
             type = 2;
-            yInference = sTUpSpeed;
+            yInference = shotTwoUpSpeed;
             Invoke("bulletShoot", 0.09f);
         }
 
@@ -73,7 +73,7 @@ public class bulletsAndRayScript : MonoBehaviour
             xInference = 0.09f;
         }
 
-        Invoke("inverter", xInfeDelay);
+        Invoke("inverter", xInferenceDelay);
     }
 
     /// <summary>
@@ -88,23 +88,21 @@ public class bulletsAndRayScript : MonoBehaviour
         }
         if (pS.paused)
         {
-            Invoke("inverter", xInfeDelay);
+            Invoke("inverter", xInferenceDelay);
             return;
         }
         xInference = -1f * xInference;
-        Invoke("inverter", xInfeDelay);
+        Invoke("inverter", xInferenceDelay);
     }
 
     float xValue()
     {
-        float XJump = xInference * UniversalSpeed();
-        return XJump;
+        return xInference * UniversalSpeed();
     }
 
     float yValue()
     {
-        float YJump = yInference * UniversalSpeed();
-        return YJump;
+        return yInference * UniversalSpeed();
     }
 
     /// <summary>
@@ -115,18 +113,18 @@ public class bulletsAndRayScript : MonoBehaviour
     {
         if (colorSequencer == 0)
         {
-            enemySR.color = color1;
+            thisSR.color = color1;
             colorSequencer = 1;
         }
         else if (colorSequencer == 1)
         {
             if (type == 1)
             {
-                enemySR.color = color2;
+                thisSR.color = color2;
             }
             else
             {
-                enemySR.color = color5;
+                thisSR.color = color5;
             }   
             colorSequencer = 2;
         }
@@ -134,11 +132,11 @@ public class bulletsAndRayScript : MonoBehaviour
         {
             if (type == 1)
             {
-                enemySR.color = color0;
+                thisSR.color = color0;
             }
             else
             {
-                enemySR.color = color4;
+                thisSR.color = color4;
             }
             colorSequencer = 0;
         }
@@ -172,8 +170,7 @@ public class bulletsAndRayScript : MonoBehaviour
 
     float UniversalSpeed()
     {
-        float workSpeed = pS.UniversalSpeed;
-        return workSpeed;
+        return pS.UniversalSpeed;
     }
 
     public void enableShotTwo(int side)
@@ -181,7 +178,7 @@ public class bulletsAndRayScript : MonoBehaviour
         gameObject.SetActive(true);
         GetComponent<CircleCollider2D>().enabled = true;
         type = 2;
-        yInference = sTUpSpeed;
+        yInference = shotTwoUpSpeed;
         sideShot = side;
         Invoke("bulletShoot", 0.3f);
     }
