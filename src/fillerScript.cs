@@ -148,13 +148,11 @@ public class fillerScript : MonoBehaviour {
 			floatIndex=0;
 			floatIndexInverse=0;
 
-			Vector3 hx = new Vector3(1f, fillBar.transform.localScale.y, fillBar.transform.localScale.z);
-			fillBar.transform.localScale = hx;
+			fillBar.transform.localScale = new Vector3(1f, fillBar.transform.localScale.y, fillBar.transform.localScale.z);
 
 		} else {
-			Vector3 hx = new Vector3(fillBar.transform.localScale.x+0.1f, fillBar.transform.localScale.y, fillBar.transform.localScale.z);
 			floatIndexInverse+=1;
-			fillBar.transform.localScale = hx;
+			fillBar.transform.localScale = new Vector3(fillBar.transform.localScale.x+0.1f, fillBar.transform.localScale.y, fillBar.transform.localScale.z);
 			Invoke("fillerEmpty",0.01f);
 		}
 
@@ -176,13 +174,11 @@ public class fillerScript : MonoBehaviour {
 			if(fiveFill < 5)
 			{
 
-				Vector3 hx = new Vector3(fillBar.transform.localScale.x-0.02f, fillBar.transform.localScale.y, fillBar.transform.localScale.z);
-				fillBar.transform.localScale = hx;
+				fillBar.transform.localScale = new Vector3(fillBar.transform.localScale.x-0.02f, fillBar.transform.localScale.y, fillBar.transform.localScale.z);
 				Invoke("fillFill", 0.02f);
 			} else {
 				fiveFill=0;
-				Vector3 hx = new Vector3(fPrecision(), fillBar.transform.localScale.y, fillBar.transform.localScale.z);
-				fillBar.transform.localScale = hx;
+				fillBar.transform.localScale = new Vector3(fPrecision(), fillBar.transform.localScale.y, fillBar.transform.localScale.z);
 				floatIndex+=1;
 			}
 		

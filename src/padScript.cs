@@ -145,26 +145,14 @@ if(sens<-1.00f*desacc){
 	}
 	
 	bool eulerModel(){
-		bool a = false;
-		if(pS.model==1||pS.model==2||pS.model==3){
-			a = true;
-		}
-		return a;
+		return pS.model==1||pS.model==2||pS.model==3;
 	}
 	
 	bool smoke(){
-		bool a = false;
-		if(pS.model==1||pS.model==2||pS.model==3){
-			a = true;
-		}
-		return a;
+		return pS.model==1||pS.model==2||pS.model==3;
 	}
 	
 	bool noFlip(){
-		bool a = false;
-		if(pS.model==1||pS.model==2||pS.model==3||pS.model==13||pS.model==4){
-			a = true;
-		}
-		return a;
+		return pS.model==1||pS.model==2||pS.model==3||pS.model==13||pS.model==4;
 	}
 }
