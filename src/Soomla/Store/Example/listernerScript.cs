@@ -83,9 +83,9 @@ namespace Soomla.Store.Example
 		
 		void Start () {
 		pS = player.GetComponent<playerScript>();
-		myDJ = gameObject.GetComponentInChildren(typeof(djScript)) as djScript;
+		myDJ = gameObject.GetComponentInChildren<djScript>();
 		
-		storeScpt = gameObject.GetComponentInChildren(typeof(storeScript)) as storeScript;
+		storeScpt = gameObject.GetComponentInChildren<storeScript>();
 			
 			poolResources = GameObject.FindGameObjectWithTag("pool").GetComponent<poolScript>();
 			
@@ -140,13 +140,13 @@ namespace Soomla.Store.Example
 		/// Reports full (100%) progress. An empty id is skipped, so an unset achievement id makes
 		/// no platform call.
 		/// </summary>
-		public void reportAchiev(string a)
+		public void reportAchiev(string achievementId)
    {
-		if(a== string.Empty){
+		if(achievementId== string.Empty){
 			return;
 		}
 	
-      Social.ReportProgress(a, 100.0f, (bool success) => {
+      Social.ReportProgress(achievementId, 100.0f, (bool success) => {
          Debug.Log(success ? "Reported achiev successfully" : "Failed to report achiev");
       });
    }
@@ -582,15 +582,15 @@ Invoke("poolItem",1.0f);
 		/// <summary>
 		/// A press effect: the button moves down 0.02 units and comes back 0.1 s later.
 		/// </summary>
-		void putTheX(GameObject oBjColl){
+		void putTheX(GameObject button){
 			
-			oBjColl.transform.position = new Vector3(oBjColl.transform.position.x,(oBjColl.transform.position.y-0.02f),oBjColl.transform.position.z);
-			StartCoroutine(backTheX(oBjColl,0.1f));
+			button.transform.position = new Vector3(button.transform.position.x,(button.transform.position.y-0.02f),button.transform.position.z);
+			StartCoroutine(backTheX(button,0.1f));
 		}
 		
-		IEnumerator backTheX(GameObject oBjColl,float dTime){
+		IEnumerator backTheX(GameObject button,float dTime){
 			yield return new WaitForSeconds(dTime);
-oBjColl.transform.position = new Vector3(oBjColl.transform.position.x,(oBjColl.transform.position.y+0.02f),oBjColl.transform.position.z);
+button.transform.position = new Vector3(button.transform.position.x,(button.transform.position.y+0.02f),button.transform.position.z);
 		}
 		
 		
