@@ -79,12 +79,12 @@ if(sens<-1.00f*desacc){
 	if(p.transform.position.x<=-1*(lockValue()-0.06f) && sens<0.0f){ }else{
 	if(p.transform.position.x>=(lockValue()-0.06f) && sens>0.0f){ }else{
 	
-	float p1 = p.transform.position.x + sens;
+	float newX = p.transform.position.x + sens;
 	//AUTOCOMPLETE 
-	if(p1>lockValue()){
-	p1=lockValue()-0.01f;
-	}else if(p1<-1.00f*lockValue()){
-	p1=-1.00f*(lockValue()-0.01f);
+	if(newX>lockValue()){
+	newX=lockValue()-0.01f;
+	}else if(newX<-1.00f*lockValue()){
+	newX=-1.00f*(lockValue()-0.01f);
 	}
 	
 	// Ships that use the bank angle lean by up to -80·sens degrees, for example about -19° at the
@@ -96,7 +96,7 @@ if(sens<-1.00f*desacc){
 		zShip.transform.eulerAngles = new Vector3(0,0,0);
 	}
 	
-	p.transform.position = new Vector3(p1,p.transform.position.y,p.transform.position.z);
+	p.transform.position = new Vector3(newX,p.transform.position.y,p.transform.position.z);
 	}
 	}
 //SOFT TOUCH END
