@@ -8,7 +8,7 @@ using Xunit;
 
 /// <summary>
 /// Launch, the title and options screens, the shop and service buttons, quit, debug knobs, login
-/// and small parts: jobs 1, 16–23 and 27–31.
+/// and small parts.
 /// </summary>
 public class MenuTests : Game
 {

@@ -4,8 +4,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The jobs of play (JOBS.md 2-15, 24-26) and the rules they rest on, driven as the start drives
-/// the game: taps, tilt and game time; pool objects are only put in place as the game puts them.
+/// Play and the rules it rests on, driven as the start drives the game: taps, tilt and game time;
+/// pool objects are only put in place as the game puts them.
 /// </summary>
 public class PlayTests : Game
 {
